@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class TintManager : MonoBehaviour
+{
+	void Start ()
+    {
+		
+	}
+	
+	void Update ()
+    {
+		
+	}
+}
