@@ -12,11 +12,11 @@ public class SinValues
     public const float phaseMin = 0f;
     public const float phaseMax = 1f;
 
-    [Range(-1f, 1f)]
+    [Range(amplitudeMin, amplitudeMax)]
     public float a;
-    [Range(0f, 3f)]
+    [Range(frequencyMin, frequencyMax)]
     public float f;
-    [Range(0f, 1f)]
+    [Range(phaseMin, phaseMax)]
     public float p;
 
     public SinValues()
@@ -28,9 +28,9 @@ public class SinValues
 
     public SinValues(int octave)
     {
-        a = UnityEngine.Random.Range(-1f, 1f);
-        f = UnityEngine.Random.Range(0f, 3f);
-        p = UnityEngine.Random.Range(0f, 1f);
+        a = UnityEngine.Random.Range(amplitudeMin, amplitudeMax);
+        f = UnityEngine.Random.Range(frequencyMin, frequencyMax);
+        p = UnityEngine.Random.Range(phaseMin, phaseMax);
     }
 
     public SinValues(float amplitude, float frequency, float phase)
