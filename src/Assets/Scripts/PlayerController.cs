@@ -179,9 +179,8 @@ public class PlayerController : MonoBehaviour
 
     float GetCurveScore()
     {
-        float score;
         float totalDiff = CompareCurves(playerCurve, targetCurve);
-        score = Mathf.Clamp(totalDiff, 0f, maxThreshold) / maxThreshold;
+        float score = Mathf.Clamp(totalDiff, 0f, maxThreshold) / maxThreshold;
         return 1f - score;
     }
 

@@ -36,8 +36,7 @@ public class SinusoidRenderer : MonoBehaviour
         float[] array = new float[1000];
         for (int j = 0; j < 1000; j++)
         {
-            float t = SinPoint(j);
-            array[j] = t;
+            array[j] = SinPoint(j);
         }
         return RemapPoints(array);
     }
@@ -57,8 +56,7 @@ public class SinusoidRenderer : MonoBehaviour
         {
             for (int i = 0; i < remaped.Length; i++)
             {
-                float temp = Tools.Remap(original[i], -maxY, maxY, -250f, 250f);
-                remaped[i] = temp;
+                remaped[i] = Tools.Remap(original[i], -maxY, maxY, -250f, 250f);
             }
         }
         else
@@ -81,8 +79,7 @@ public class SinusoidRenderer : MonoBehaviour
         for (int i = 0; i < 1000; i++)
             newValues[i] = SinPoint(i, curves);
 
-        var temp = RemapPoints(newValues);
-        newValues = temp;
+        newValues = RemapPoints(newValues);
         float lerp = 0f;
 
         while (lerp < transition)

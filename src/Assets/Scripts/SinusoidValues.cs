@@ -90,18 +90,14 @@ public class Sinusoid
 
     public static float GetValueAtTime(float t, SinValues values)
     {
-        Sinusoid sinusoidTemp = new Sinusoid(values);
+        Sinusoid sinusoid = new Sinusoid(values);
 
-        float y = sinusoidTemp._a * Mathf.Cos(2 * Mathf.PI * sinusoidTemp._f * t - sinusoidTemp._p);
-
-        return y;
+        return sinusoid._a * Mathf.Cos(2 * Mathf.PI * sinusoid._f * t - sinusoid._p);
     }
 
     public float GetValueAtTime(float t)
     {
-        float y = this._a * Mathf.Cos(2 * Mathf.PI * _f * t - this._p);
-
-        return y;
+        return this._a * Mathf.Cos(2 * Mathf.PI * _f * t - this._p);
     }
 }
 #endregion SinusoidValues Def
